@@ -1,0 +1,600 @@
+using Gdk;
+using Gtk;
+using System;
+using System.IO;
+
+
+namespace BYOJeopardy
+{
+  public class JData:Window
+      {
+	  internal bool DoubleJeopardy = false;
+	  internal  TreeStore Store = new TreeStore(typeof (string), typeof (bool),typeof (string), typeof (bool),typeof (string), typeof (bool));
+	  internal  TreeView JList = new TreeView();
+	  internal  Button BtnAddTopic = new Button();
+	  internal Button BtnEditTopic = new Button();
+	  internal Button BtnAddQues = new Button();
+	  internal Button BtnEditQues = new Button();
+	  internal Button BtnDelete = new Button();
+	  internal Entry Topic = new Entry();
+	  internal  bool AddTopic = true;
+	  internal Entry Value = new Entry();
+	  internal Entry Question = new Entry();
+	  internal Entry Answer = new Entry();
+	  internal bool AddQues = true;
+	  internal  TreeIter SelectedTopic = new TreeIter();
+	  internal TreeIter SelectedQues = new TreeIter();
+	  internal RadioButton RBtnNormalJeopardy = new RadioButton("Create Normal Jeopardy Template");
+	  internal RadioButton RBtnDoubleJeopardy = new RadioButton("Create Double Jeopardy Template");
+	  internal string FileName = "";
+	  
+	  public JData() : base("Jeopardy Database")
+	      {
+		  HBox EditSpace = new HBox();
+		  
+	      Icon = RenderIcon("BYOJ16", Gtk.IconSize.Dialog,"Build Your Own Jeopardy");          
+		  		  
+		  Toolbar toolbar1 = new Toolbar();
+		  
+
+		toolbar1.Orientation = Orientation.Vertical;
+		BtnAddTopic = SetToolbarButton("Add Topic", Stock.Add, toolbar1, IconSize.LargeToolbar);
+		BtnEditTopic = SetToolbarButton("Edit Topic", Stock.Convert, toolbar1, IconSize.LargeToolbar);
+		BtnAddQues = SetToolbarButton("Add Question",Stock.DialogQuestion , toolbar1, IconSize.LargeToolbar);
+		BtnEditQues = SetToolbarButton("Edit Question",Stock.Convert , toolbar1, IconSize.LargeToolbar);
+		BtnDelete = SetToolbarButton("Delete",Stock.Delete , toolbar1, IconSize.LargeToolbar);
+		Button BtnSave =  SetToolbarButton("Save",Stock.Save , toolbar1, IconSize.LargeToolbar);
+		BtnEditTopic.State = StateType.Insensitive;
+		BtnAddQues.State = StateType.Insensitive;
+		BtnEditQues.State = StateType.Insensitive;
+		/* Create a model and a view */
+  
+		JList = new TreeView(Store);
+	
+		ScrolledWindow ScrolledResults = new ScrolledWindow ();
+		Viewport JDataViewPort = new Viewport();
+		
+		JList.HeadersVisible = true;
+		
+		CellRendererText textRenderer = new CellRendererText ();
+		textRenderer.Edited += CellEdited;
+		TreeViewColumn textColumn4 = new TreeViewColumn ();
+		textColumn4.Title = "Topic";
+		textColumn4.PackStart (textRenderer, true);
+		textColumn4.AddAttribute (textRenderer, "text", 0);
+		textColumn4.AddAttribute (textRenderer, "editable", 1);
+		textColumn4.Expand = true;
+		JList.AppendColumn (textColumn4);
+		
+		CellRendererText textRenderer1 = new CellRendererText ();
+		textRenderer1.Edited += CellEdited;
+		TreeViewColumn textColumn1 = new TreeViewColumn ();
+		textColumn1.Title = "Question";
+		textColumn1.PackStart (textRenderer1, true);
+		textColumn1.AddAttribute (textRenderer1, "text", 2);
+		textColumn1.AddAttribute (textRenderer1, "editable", 3);
+		textColumn1.Expand = true;
+		JList.AppendColumn (textColumn1);
+		
+		CellRendererText textRenderer2 = new CellRendererText ();
+		textRenderer2.Edited += CellEdited;
+		TreeViewColumn textColumn2 = new TreeViewColumn ();
+		textColumn2.Title = "Answer";
+		textColumn2.PackStart (textRenderer2, true);
+		textColumn2.AddAttribute (textRenderer2, "text", 4);
+		textColumn2.AddAttribute (textRenderer2, "editable", 5);
+		textColumn2.Expand = true;
+		JList.AppendColumn (textColumn2);	      
+		
+		JList.Selection.Mode = SelectionMode.Single;
+		
+		JDataViewPort.Add(JList);		
+		ScrolledResults.Add (JDataViewPort);
+		
+		EditSpace.Add(ScrolledResults);
+		EditSpace.Add(toolbar1);
+		EditSpace.SetChildPacking(toolbar1, false, false,Convert.ToUInt32( 0),PackType.Start);
+		Add(EditSpace);
+		  SetSizeRequest(600, 400);
+		  BtnAddTopic.Clicked += new EventHandler(BtnAddTopic_Clicked);
+		  BtnEditTopic.Clicked += new EventHandler(BtnAddTopic_Clicked);
+		  BtnAddQues.Clicked += new EventHandler(BtnAddQues_Clicked);
+		  BtnEditQues.Clicked += new EventHandler(BtnAddQues_Clicked);
+		  BtnDelete.Clicked += new EventHandler(BtnDelete_Clicked);
+		  BtnSave.Clicked += new EventHandler(BtnSave_Clicked);
+		  JList.Selection.Changed += new EventHandler(SelectionChanged);
+	     
+	      }
+  	    private Button SetToolbarButton(string Label, string stock_id, Toolbar SetToolbar, IconSize IconSize1)
+	      {
+		Button btn = new Button();
+		VBox box = new VBox();		
+		Image img = new Image(stock_id,IconSize1);
+		Label lb = new Label(Label);
+		box.Add(img);
+		box.Add(lb);
+		btn.Add(box);
+		SetToolbar.Add(btn);
+		return btn;
+	      }
+	  public void Load()
+	      {	
+		  ShowAll();
+	      }
+		  public void LoadFile()
+	      {
+		 FileChooserDialog LoadFileChoose = new FileChooserDialog("Choose Jeopardy File",this,FileChooserAction.Open, ButtonsType.Ok);
+		 LoadFileChoose.Icon = RenderIcon("BYOJ16", Gtk.IconSize.Dialog,"Build Your Own Jeopardy");
+
+		 LoadFileChoose.AddButton ("Cancel", Gtk.ResponseType.Cancel);
+		 LoadFileChoose.AddButton ("OK", Gtk.ResponseType.Ok);
+		 LoadFileChoose.Response += new ResponseHandler(OpenJeopardy);
+		 LoadFileChoose.Run();
+
+
+	      }
+	  void OpenJeopardy(object sender, ResponseArgs args)
+	      {
+		  FileChooserDialog filechooser = (FileChooserDialog) sender;
+		  filechooser.Icon = RenderIcon("BYOJ16", Gtk.IconSize.Dialog,"Build Your Own Jeopardy");
+
+		  if (args.ResponseId == ResponseType.Ok)
+		      {
+			  if(File.Exists(filechooser.Filename))
+			      {			
+
+				  FileName = filechooser.Filename;
+			      	  try 
+					      {
+						  StreamReader JReader = File.OpenText(filechooser.Filename);
+						  string strTopicLoad = JReader.ReadLine();
+						  if(strTopicLoad != null)  
+						      {
+							  
+							  do 
+							      {
+								  TreeIter DataIter = new TreeIter(); 
+								  DataIter = Store.AppendNode();
+								  Store.SetValue (DataIter, 0, strTopicLoad);
+								  Store.SetValue (DataIter, 1, true);
+								  strTopicLoad = JReader.ReadLine();
+								  if(strTopicLoad != null)
+								  {
+								  do
+									 {
+
+									      string[] strData = strTopicLoad.Split(';');
+									      if(strData.Length > 1)
+										  {									      
+											  TreeIter ChildIter = new TreeIter(); 
+											  ChildIter=Store.AppendNode(DataIter);
+											  Store.SetValue (ChildIter, 0, strData[0].ToString());
+											  Store.SetValue (ChildIter, 1, true);
+											  Store.SetValue (ChildIter, 2,  strData[1].ToString());
+											  Store.SetValue (ChildIter, 3, true);
+											  Store.SetValue (ChildIter, 4, strData[2].ToString());
+											  Store.SetValue (ChildIter, 5, true);
+										      	strTopicLoad = JReader.ReadLine();
+										  }else
+										      {
+										      
+											  break;
+										      }
+									 }while(strTopicLoad != null);
+								      }
+							      }while(strTopicLoad != null);
+						      }
+						  JReader.Close();
+					      }
+				      
+					  catch(Exception ex)
+					      {
+						  Console.WriteLine("Error: opening file..." + ex.Message);
+						  return;
+					      }
+				      
+					  finally
+					      {
+						  
+						  
+					      }
+
+			  this.Load();
+				      }
+			  }
+		  filechooser.Destroy();
+	      }
+	      private void BtnAddTopic_Clicked (object sender, EventArgs e)
+	      {
+
+		  Dialog AddTopicDialog = new Dialog("Add Topic",this,DialogFlags.DestroyWithParent,"");
+		  AddTopicDialog.Icon = RenderIcon("BYOJ16", Gtk.IconSize.Dialog,"Build Your Own Jeopardy");
+
+		  AddTopicDialog.AddButton ("Cancel", Gtk.ResponseType.Cancel);
+		AddTopicDialog.AddButton ("OK", Gtk.ResponseType.Ok);
+		
+		 Topic = new Entry();	      
+		 Topic.ActivatesDefault = true;
+		 if(sender.Equals(BtnAddTopic))
+		     {
+		 AddTopic = true;
+		     }else
+			 {   AddTopic = false;
+			     Topic.Text = Store.GetValue(SelectedTopic, 0).ToString();
+			     AddTopicDialog.Title = "Edit Topic";
+			 }
+		 AddTopicDialog.VBox.Add(Topic); 
+		AddTopicDialog.Response += new ResponseHandler(AddDialogResp);
+		AddTopicDialog.ShowAll();
+		AddTopicDialog.Run();
+	      }
+
+	  void AddDialogResp(object sender, ResponseArgs args)
+	      {
+		      	if(args.ResponseId == ResponseType.Ok)
+		     {
+		     	if(AddTopic)
+		     	{
+				TreeIter DataIter = new TreeIter(); 
+				DataIter = Store.AppendNode();
+				Store.SetValue (DataIter, 0, Topic.Text.Replace(";","."));
+			}else
+			{
+				Store.SetValue (SelectedTopic, 0, Topic.Text.Replace(";","."));
+			}
+
+		    }
+
+		      Dialog AddDlg = (Dialog) sender;
+		      AddDlg.Destroy();
+	  }
+
+
+
+	      private void CellEdited (object sender, EditedArgs e)
+	      {
+	
+		  int druck = 0;
+		
+		  CellRendererText CR = (CellRendererText) sender;
+		  for(int i=0;i < JList.Columns.Length;i++)
+		      {
+			  
+			  for (int j=0; j < JList.Columns[i].CellRenderers.Length;j++)
+			      {
+				  if(JList.Columns[i].CellRenderers[j].Equals(CR))
+				      {
+				  
+					  druck =i;
+					  i=JList.Columns.Length;
+					  break;
+					  
+				      }
+			      }
+		      }
+		  
+		  TreeModel model;
+		  TreeIter tree;
+		  JList.Selection.GetSelected(out model, out tree);
+
+		  if(!tree.Equals(default(TreeIter)))
+		      {	  
+			  model.SetValue(tree, (druck*2), e.NewText.Replace(";","."));
+		      }
+		      
+	      }
+
+
+ 	      private void BtnAddQues_Clicked (object sender, EventArgs e)
+	      {
+
+		  Dialog AddQuesDialog = new Dialog("Add Question",this,DialogFlags.DestroyWithParent,"");
+		  AddQuesDialog.Icon = RenderIcon("BYOJ16", Gtk.IconSize.Dialog,"Build Your Own Jeopardy");
+
+		  AddQuesDialog.AddButton ("Cancel", Gtk.ResponseType.Cancel);
+		 AddQuesDialog.AddButton ("OK", Gtk.ResponseType.Ok);
+		
+		  Value = new Entry();	   
+		   Question = new Entry();
+		  Answer = new Entry();
+		  
+		  Label lb = new Label();
+		 if(sender.Equals(BtnAddQues))
+		     {
+			  AddQues = true;
+			  lb.Text = "Add Question to " + Store.GetValue(SelectedTopic, 0).ToString();
+			  try
+			      {  
+				  TreeIter ChildIter = new TreeIter(); 
+				  
+				  if(Store.IterHasChild(SelectedTopic)  == true)
+				      {
+					  Store.IterNthChild (out ChildIter, SelectedTopic, Store.IterNChildren(SelectedTopic) - 1);
+					  if(DoubleJeopardy)
+					      {
+					      Value.Text = Convert.ToString(Convert.ToInt32(Store.GetValue(ChildIter, 0).ToString()) + 200);
+					  }else
+					      {
+						  Value.Text = Convert.ToString(Convert.ToInt32(Store.GetValue(ChildIter, 0).ToString()) + 100);
+					      }
+					  
+				      }else
+					  {
+						   if(DoubleJeopardy)
+					      	{
+				     	 		     Value.Text = "200";
+					      	}else
+					      	{
+						 	    Value.Text = "100";
+					      	}
+					  }
+			      }catch{
+			      
+			  
+			      }finally
+				  {
+				      
+				  
+				  }
+
+		     }else
+			 {   AddQues = false;
+			     AddQuesDialog.Title = "Edit Question";
+			     lb.Text = "Edit Question to " + Store.GetValue(SelectedTopic, 0).ToString();
+			     Value.Text = Store.GetValue(SelectedQues, 0).ToString();
+				Question.Text = Store.GetValue(SelectedQues, 2).ToString();
+				Answer.Text = Store.GetValue(SelectedQues, 4).ToString();
+			 }
+		 HBox vbValue = new HBox();
+		  HBox vbQuestion = new HBox();
+		   HBox vbAnswer = new HBox();
+		 Label lbValue = new Label("Value");
+		 lbValue.WidthRequest = 75;
+		  Label lbQuestion = new Label("Question");
+		 lbQuestion.WidthRequest = 75;
+		  Label lbAnswer = new Label("Answer");
+		 lbAnswer.WidthRequest = 75;
+		vbValue.Add(lbValue);
+		  vbValue.Add(Value);
+		  vbValue.SetChildPacking(lbValue, false, false,2, PackType.Start);
+		  
+		  
+		  
+		  vbQuestion.Add(lbQuestion);
+		  vbQuestion.Add(Question);
+		  vbQuestion.SetChildPacking(lbQuestion, false, false, 2, PackType.Start);
+		  
+		  vbAnswer.Add(lbAnswer);
+		  vbAnswer.Add(Answer);
+		  vbAnswer.SetChildPacking(lbAnswer, false, false, 2, PackType.Start);
+		  
+		  AddQuesDialog.VBox.Add(lb);
+		  AddQuesDialog.VBox.Add(vbValue);
+		  AddQuesDialog.VBox.Add(vbQuestion);
+		  AddQuesDialog.VBox.Add(vbAnswer);
+
+		AddQuesDialog.Response += new ResponseHandler(AddQuesResp);
+		AddQuesDialog.ShowAll();
+		AddQuesDialog.Run();
+	      }
+
+		      void AddQuesResp(object sender, ResponseArgs args)
+	      {
+		  
+
+		      	if(args.ResponseId == ResponseType.Ok)
+		     {
+		     	if(AddQues)
+		     	{
+				TreeIter DataIter = new TreeIter(); 
+				DataIter = Store.AppendNode(SelectedTopic);
+				Store.SetValue (DataIter, 0, Value.Text.Replace(";","."));
+				Store.SetValue (DataIter, 2, Question.Text.Replace(";","."));
+				Store.SetValue (DataIter, 4, Answer.Text.Replace(";","."));
+			}else
+			{
+				Store.SetValue (SelectedQues, 0, Value.Text.Replace(";","."));
+				Store.SetValue (SelectedQues, 2, Question.Text.Replace(";","."));
+				Store.SetValue (SelectedQues, 4, Answer.Text.Replace(";","."));
+
+				}
+
+		    }
+
+		      Dialog AddDlg = (Dialog) sender;
+		      AddDlg.Destroy();
+	  }
+
+
+	      private void BtnDelete_Clicked (object sender, EventArgs e)
+	      {
+		  if(!SelectedTopic.Equals(default(TreeIter)))
+		      {
+		  if(!SelectedQues.Equals(default(TreeIter)))
+		      {
+			  
+			  Store.Remove(ref SelectedQues)	;
+		      }else
+			  {  
+			      Store.Remove(ref SelectedTopic);
+			  }
+		      }
+		  
+	      }
+
+	      private void BtnSave_Clicked (object sender, EventArgs e)
+	      {
+		 FileChooserDialog SaveFileChoose = new FileChooserDialog("Save Jeopardy File",this,FileChooserAction.Save, ButtonsType.Ok);
+		 SaveFileChoose.Icon = RenderIcon("BYOJ16", Gtk.IconSize.Dialog,"Build Your Own Jeopardy");
+
+		 SaveFileChoose.AddButton ("Cancel", Gtk.ResponseType.Cancel);
+		 SaveFileChoose.AddButton ("OK", Gtk.ResponseType.Ok);
+		SaveFileChoose.SetFilename(FileName);
+		 SaveFileChoose.Response += new ResponseHandler(SaveJeopardy);
+		 SaveFileChoose.Run();
+	      }
+	  
+	  void SaveJeopardy(object sender, ResponseArgs args)
+	      {
+		  
+		  FileChooserDialog filechooser = (FileChooserDialog) sender;
+		  if (args.ResponseId == ResponseType.Ok)
+		      {
+			  
+			  TreeIter DataIter;
+			  if(Store.GetIterFirst(out DataIter) == true)
+			      {
+
+				  StreamWriter JWriter = File.CreateText(filechooser.Filename);
+				  for(int i = 0; i < Store.IterNChildren();i++)
+				      {
+					  Store.IterNthChild (out DataIter, i);
+					  JWriter.WriteLine(Store.GetValue(DataIter, 0));
+					  if(Store.IterHasChild(DataIter) == true)
+					      {
+						  TreeIter ChildIter;
+							for(int j = 0; j < Store.IterNChildren(DataIter);j++)
+							      {
+								  Store.IterNthChild (out ChildIter, DataIter, j);
+								  JWriter.WriteLine(Store.GetValue(ChildIter, 0).ToString() + ";" + Store.GetValue(ChildIter, 2).ToString() + ";" + Store.GetValue(ChildIter, 4).ToString());
+							      }
+					      }
+					  
+				      
+				      }
+				  JWriter.Close();
+			      }
+			  
+		      }
+			    
+		  filechooser.Destroy();
+	      }
+
+	   void RowClicked(object o, RowActivatedArgs args)
+	      {
+		  
+		  TreeModel model;
+		  TreeIter tree;
+		  
+		  JList.Selection.GetSelected(out model, out tree);
+		  if(model.IterParent(out SelectedTopic, tree) == false)
+		      {
+			  
+			 
+			  SelectedQues = new TreeIter();
+			  
+			  SelectedTopic = tree;
+			  this.BtnAddTopic_Clicked(BtnEditTopic, new EventArgs());
+		      }else
+			  {
+			      SelectedQues = tree;
+			      this.BtnAddQues_Clicked(BtnEditQues, new EventArgs());
+
+
+			  }
+				 
+		  
+	      }
+	  
+	  void SelectionChanged(object o, EventArgs args)
+	      {
+			 BtnAddQues.Sensitive = true;
+			BtnEditTopic.Sensitive = true;
+		  TreeModel model;
+		  TreeIter tree;
+		  
+		  JList.Selection.GetSelected(out model, out tree);
+		  if(model.IterParent(out SelectedTopic, tree) == false)
+		      {
+			  
+			 
+			  SelectedQues = new TreeIter();
+			  
+			  SelectedTopic = tree;
+			    
+			  BtnEditQues.State = StateType.Insensitive;
+		      }else
+			  {
+				SelectedQues = tree;   
+				BtnEditQues.Sensitive = true;	   
+	      			
+			  }
+				 
+		  
+	      }
+
+	  	  public void NewFile()
+	      {
+
+		  Dialog PerformUserDialog = new Dialog("Create File",this,DialogFlags.DestroyWithParent,"");
+		  PerformUserDialog.Icon = RenderIcon("BYOJ16", Gtk.IconSize.Dialog,"Build Your Own Jeopardy");
+
+		  PerformUserDialog.AddButton ("Cancel", Gtk.ResponseType.Cancel);
+		 PerformUserDialog.AddButton ("OK", Gtk.ResponseType.Ok);		  
+		RBtnNormalJeopardy = new RadioButton("Create Normal Jeopardy Template");
+		RBtnDoubleJeopardy = new RadioButton(RBtnNormalJeopardy, "Create Double Jeopardy Template");
+		RadioButton RBtnNone = new RadioButton(RBtnNormalJeopardy, "Create empty Jeopardy");
+
+		
+		 
+		 PerformUserDialog.VBox.Add(RBtnNormalJeopardy); 
+		 PerformUserDialog.VBox.Add(RBtnDoubleJeopardy); 
+		 PerformUserDialog.VBox.Add(RBtnNone); 
+		PerformUserDialog.Response += new ResponseHandler(TemplateDialogResp);
+		PerformUserDialog.ShowAll();
+		PerformUserDialog.Run();
+	      }
+	  	void TemplateDialogResp(object sender, ResponseArgs args)
+	      {
+		  bool tf = true;
+		  if(args.ResponseId == ResponseType.Ok)
+		      {
+			  if(RBtnNormalJeopardy.Active == tf | RBtnDoubleJeopardy.Active ==  tf)
+			      {
+				  for(int i = 1; i <= 5; i++)
+				      {
+					  TreeIter TopicIter = new TreeIter(); 
+					  TopicIter = Store.AppendNode();
+					  Store.SetValue (TopicIter, 0, "Edit Topic " + i + " Here");
+					  Store.SetValue (TopicIter, 1, true);
+					  for (int j = 1; j <= 5; j++)
+					      {
+
+						  TreeIter QuestionIter = new TreeIter(); 
+						  QuestionIter = Store.AppendNode(TopicIter);
+						  string Value = "";
+						  if(RBtnNormalJeopardy.Active == tf)
+						      {
+							  Value = Convert.ToString(j*100);
+						      }else
+							  {
+							      
+							      Value = Convert.ToString(j*200);
+							      DoubleJeopardy = true;
+							  }
+						  Store.SetValue (QuestionIter, 0, Value);
+						  Store.SetValue (QuestionIter, 1, true);
+						  Store.SetValue (QuestionIter, 2, "Edit Question Here");
+						  Store.SetValue (QuestionIter, 3, true);
+						  Store.SetValue (QuestionIter, 4, "Edit Answer Here");
+						  Store.SetValue (QuestionIter, 5, true);
+ 
+					      }
+				      }
+
+			      }else
+				  {
+				      Console.WriteLine("Gottcha3");
+				  }
+
+			  this.Load();
+			  
+			  }
+		  Dialog PerformUserDlg = (Dialog) sender;
+		  PerformUserDlg.Destroy();
+	  }
+	  
+
+  }
+  
+}
