@@ -1,6 +1,8 @@
 using System;
 using Gdk;
 using Gtk;
+using Window = Gtk.Window;
+using Image = Gtk.Image;
 
 namespace BYOJeopardy
 {

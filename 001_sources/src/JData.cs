@@ -1,5 +1,7 @@
 using Gdk;
 using Gtk;
+using Window = Gtk.Window;
+using Image = Gtk.Image;
 using System;
 using System.IO;
 

@@ -93,7 +93,7 @@ namespace Jeopardy
 			for(int i = 0;i <= System.Environment.GetCommandLineArgs().Length-1;i++)
 			{
 				Console.WriteLine(System.Environment.GetCommandLineArgs()[i].ToString());
-				if(	Path.GetExtension(System.Environment.GetCommandLineArgs()[i].ToString()) == ".byj")
+				if(	System.IO.Path.GetExtension(System.Environment.GetCommandLineArgs()[i].ToString()) == ".byj")
 					this.OpenBYOJFile(System.Environment.GetCommandLineArgs()[i].ToString());
 			}
 		}

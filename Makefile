@@ -1,0 +1,23 @@
+# Builds Build Your Own Jeopardy with Mono (Debian: mono-devel, libgtk2.0-cil-dev)
+# and its NUnit tests (Debian: nunit-console, libnunit-cil-dev, xvfb, xauth).
+
+SOURCES := $(shell find 001_sources 002_000MonoDevelopFiles -name '*.cs')
+ICONS := 001_sources/src/J16.png 001_sources/src/BYOJ128.png
+TESTS := $(wildcard tests/*.cs)
+
+all: BYOJeopardy.exe
+
+BYOJeopardy.exe: $(SOURCES) $(ICONS)
+	mcs -nologo -pkg:gtk-sharp-2.0 -main:BYOJeopardy.GtkStart -out:$@ \
+		$(foreach icon,$(ICONS),-resource:$(icon),$(notdir $(icon))) $(SOURCES)
+
+BYOJeopardy.Tests.dll: BYOJeopardy.exe $(TESTS)
+	mcs -nologo -target:library -pkg:gtk-sharp-2.0 -pkg:nunit -r:BYOJeopardy.exe -out:$@ $(TESTS)
+
+test: BYOJeopardy.Tests.dll
+	xvfb-run -a nunit-console -nologo -nothread -noshadow BYOJeopardy.Tests.dll
+
+clean:
+	rm -f BYOJeopardy.exe BYOJeopardy.Tests.dll TestResult.xml
+
+.PHONY: all test clean
