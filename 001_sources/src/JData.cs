@@ -105,6 +105,7 @@ namespace BYOJeopardy
 		  BtnDelete.Clicked += new EventHandler(BtnDelete_Clicked);
 		  BtnSave.Clicked += new EventHandler(BtnSave_Clicked);
 		  JList.Selection.Changed += new EventHandler(SelectionChanged);
+		  JList.RowActivated += new RowActivatedHandler(RowClicked);
 	     
 	      }
   	    private Button SetToolbarButton(string Label, string stock_id, Toolbar SetToolbar, IconSize IconSize1)
