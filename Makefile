@@ -11,13 +11,13 @@ BYOJeopardy.exe: $(SOURCES) $(ICONS)
 	mcs -nologo -pkg:gtk-sharp-2.0 -main:BYOJeopardy.GtkStart -out:$@ \
 		$(foreach icon,$(ICONS),-resource:$(icon),$(notdir $(icon))) $(SOURCES)
 
-BYOJeopardy.Tests.dll: BYOJeopardy.exe $(TESTS)
-	mcs -nologo -target:library -pkg:gtk-sharp-2.0 -pkg:nunit -r:BYOJeopardy.exe -out:$@ $(TESTS)
+BYOJeopardy.Tests.exe: BYOJeopardy.exe $(TESTS)
+	mcs -nologo -pkg:gtk-sharp-2.0 -pkg:nunit -r:BYOJeopardy.exe -out:$@ $(TESTS)
 
-test: BYOJeopardy.Tests.dll
-	xvfb-run -a nunit-console -nologo -nothread -noshadow BYOJeopardy.Tests.dll
+test: BYOJeopardy.Tests.exe
+	xvfb-run -a nunit-console -nologo -nothread -noshadow BYOJeopardy.Tests.exe
 
 clean:
-	rm -f BYOJeopardy.exe BYOJeopardy.Tests.dll TestResult.xml
+	rm -f BYOJeopardy.exe BYOJeopardy.Tests.exe TestResult.xml
 
 .PHONY: all test clean

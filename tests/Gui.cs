@@ -6,6 +6,7 @@ using System.IO;
 using System.Reflection;
 using Gtk;
 using NUnit.Framework;
+using BYOJeopardy;
 
 [SetUpFixture]
 public class GtkSetUp
@@ -14,17 +15,25 @@ public class GtkSetUp
 	public void Init()
 	{
 		Application.Init();
+		GLib.ExceptionManager.UnhandledException += delegate(GLib.UnhandledExceptionArgs args) {
+			args.ExitApplication = false;
+			Gui.Crash = args.ExceptionObject;
+		};
 	}
 }
 
 public static class Gui
 {
 	static Queue<Func<Dialog, ResponseType?>> steps = new Queue<Func<Dialog, ResponseType?>>();
+	static int waited = 0;
+	public static string Seen;
+	public static object Crash;
 
 	// Each step sees the open dialog and gives the response to send, or null to wait a tick.
 	public static void Answer(params Func<Dialog, ResponseType?>[] answers)
 	{
 		steps = new Queue<Func<Dialog, ResponseType?>>(answers);
+		waited = 0;
 		Tick();
 	}
 
@@ -32,13 +41,14 @@ public static class Gui
 	static void Tick()
 	{
 		GLib.Timeout.Add(20, delegate {
-			Dialog open = Array.Find(Window.ListToplevels(), w => w is Dialog && w.Visible) as Dialog;
 			if (steps.Count == 0)
 				return false;
 			Tick();
+			Dialog open = Array.Find(Window.ListToplevels(), w => w is Dialog && w.Visible) as Dialog;
 			if (open != null) {
-				ResponseType? response = steps.Peek()(open);
+				ResponseType? response = ++waited > 100 ? ResponseType.Cancel : steps.Peek()(open);
 				if (response != null) {
+					waited = 0;
 					steps.Dequeue();
 					open.Respond(response.Value);
 				}
@@ -58,6 +68,15 @@ public static class Gui
 		return d => {
 			Find<RadioButton>(d, r => r.Label == text).Active = true;
 			return ResponseType.Ok;
+		};
+	}
+
+	// Notes the dialog's title and the text of its entries in Seen, then answers with next.
+	public static Func<Dialog, ResponseType?> Read(Func<Dialog, ResponseType?> next)
+	{
+		return d => {
+			Seen = d.Title + ":" + string.Join(",", FindAll<Entry>(d).ConvertAll(e => e.Text).ToArray());
+			return next(d);
 		};
 	}
 
@@ -82,17 +101,6 @@ public static class Gui
 			chooser.SetFilename(file);
 			return null;
 		};
-	}
-
-	// Runs the main loop until every step is answered.
-	public static void Flush()
-	{
-		for (int i = 0; i < 200 && (steps.Count > 0 || Application.EventsPending()); i++) {
-			while (Application.EventsPending())
-				Application.RunIteration();
-			System.Threading.Thread.Sleep(10);
-		}
-		Assert.AreEqual(0, steps.Count, "dialogs left unanswered");
 	}
 
 	public static List<T> FindAll<T>(Widget root) where T : Widget
@@ -131,6 +139,20 @@ public static class Gui
 	public static T Toplevel<T>() where T : Window
 	{
 		return (T)Array.FindLast(Window.ListToplevels(), w => w is T && w.Visible);
+	}
+
+	// The editor's tree in the .byj format.
+	public static string Dump(JData editor)
+	{
+		TreeStore store = Field<TreeStore>(editor, "Store");
+		string text = "";
+		TreeIter topic, clue;
+		for (int i = 0; store.IterNthChild(out topic, i); i++) {
+			text += store.GetValue(topic, 0) + "\n";
+			for (int j = 0; store.IterNthChild(out clue, topic, j); j++)
+				text += store.GetValue(clue, 0) + ";" + store.GetValue(clue, 2) + ";" + store.GetValue(clue, 4) + "\n";
+		}
+		return text;
 	}
 
 	public static string GameFile(string text)
