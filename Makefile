@@ -14,8 +14,11 @@ BYOJeopardy.exe: $(SOURCES) $(ICONS)
 BYOJeopardy.Tests.exe: BYOJeopardy.exe $(TESTS)
 	mcs -nologo -pkg:gtk-sharp-2.0 -pkg:nunit -r:BYOJeopardy.exe -out:$@ $(TESTS)
 
+# The tests get an empty GTK config folder of their own, so the settings of the
+# user who runs them (such as the file chooser's LocationMode) don't steer them.
 test: BYOJeopardy.Tests.exe
-	xvfb-run -a nunit-console -nologo -nothread -noshadow BYOJeopardy.Tests.exe
+	config=$$(mktemp -d) && XDG_CONFIG_HOME=$$config xvfb-run -a nunit-console -nologo -nothread -noshadow BYOJeopardy.Tests.exe; \
+		status=$$?; rm -rf $$config; exit $$status
 
 clean:
 	rm -f BYOJeopardy.exe BYOJeopardy.Tests.exe TestResult.xml
