@@ -136,6 +136,28 @@ public static class Gui
 		return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(o);
 	}
 
+	// GTK's warnings and criticals that mention about, given while act runs.
+	public static string Warnings(string about, System.Action act)
+	{
+		string warnings = "";
+		uint handler = GLib.Log.SetLogHandler("Gtk", GLib.LogLevelFlags.Warning | GLib.LogLevelFlags.Critical, delegate(string domain, GLib.LogLevelFlags level, string message) {
+			if (message.Contains(about))
+				warnings += message + "\n";
+		});
+		try {
+			act();
+		} finally {
+			GLib.Log.RemoveLogHandler("Gtk", handler);
+		}
+		return warnings;
+	}
+
+	// Whether the editor's Edit Topic, Add Question and Edit Question buttons can be clicked.
+	public static string Enabled(Window editor)
+	{
+		return string.Join(",", Array.ConvertAll(new string[] { "BtnEditTopic", "BtnAddQues", "BtnEditQues" }, b => Field<Button>(editor, b).Sensitive.ToString()));
+	}
+
 	public static T Toplevel<T>() where T : Window
 	{
 		return (T)Array.FindLast(Window.ListToplevels(), w => w is T && w.Visible);

@@ -135,6 +135,28 @@ public class JeopardyTests
 		Assert.AreEqual(-1, Array.IndexOf(Window.ListToplevels(), window), "Return closes the clue");
 	}
 
+	const string MarkupGame = "Arts & Letters\n100;Is 1 < 2?;Tom & Jerry\n";
+
+	// The clue window of MarkupGame shows the answer, and one press of Question swaps to the question.
+	static void ShowsAnswerThenQuestion(Window window)
+	{
+		Assert.AreEqual(new string[] { "$100", "Arts & Letters", "Tom & Jerry", "Return", "Question" }, Gui.Labels(window).ToArray());
+		Gui.Find<Button>(window, b => Gui.Labels(b).Contains("Question")).Click();
+		Assert.AreEqual("Is 1 < 2?", Gui.Labels(window)[2]);
+	}
+
+	[Test]
+	public void AmpersandsAndAngleBracketsShowAsTyped()
+	{
+		string warnings = Gui.Warnings("markup", delegate {
+			MainForm form = Open(Gui.GameFile(MarkupGame), Gui.Ok);
+			JButton clue = Gui.FindAll<JButton>(form)[0];
+			clue.Click();
+			ShowsAnswerThenQuestion(Gui.Field<Window>(clue, "QuestionWindow"));
+		});
+		Assert.AreEqual("", warnings);
+	}
+
 	[Test]
 	public void FormatChoiceDecidesWhatAClueShowsFirst()
 	{
@@ -223,8 +245,10 @@ public class JeopardyTests
 	public void DeleteRemovesTheClueOrTheWholeTopic()
 	{
 		JData editor = NewGame("Create Normal Jeopardy Template");
-		Select(editor, "0:0", "BtnDelete");
+		Assert.AreEqual("", Gui.Warnings("VALID_ITER", delegate { Select(editor, "0:0", "BtnDelete"); }));
+		Assert.AreEqual("False,False,False", Gui.Enabled(editor), "nothing is selected after Delete");
 		Select(editor, "1", "BtnDelete");
+		Gui.Field<Button>(editor, "BtnDelete").Click();
 
 		string topics = Gui.Dump(editor);
 		StringAssert.StartsWith("Edit Topic 1 Here\n200;", topics);

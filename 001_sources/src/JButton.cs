@@ -42,13 +42,13 @@ namespace BYOJeopardy
 		  if(boolAnswer_as_Question)
 		      {
 			  lbQuestion.Text = strAnswer;
-			  lbQuestion.Markup = "<b><span size='48000'>" + strAnswer + "</span></b>";
+			  lbQuestion.Markup = "<b><span size='48000'>" + GLib.Markup.EscapeText(strAnswer) + "</span></b>";
 			  lbBtnAnswer.Text = "Question";
 			  lbBtnAnswer.Markup = "<b><span size='xx-large'>Question</span></b>";
 			}else
 			    {
 				lbQuestion.Text = strQuestion;
-				lbQuestion.Markup = "<b><span size='48000'>" + strQuestion + "</span></b>";
+				lbQuestion.Markup = "<b><span size='48000'>" + GLib.Markup.EscapeText(strQuestion) + "</span></b>";
 				lbBtnAnswer.Text = "Answer";		    
 				lbBtnAnswer.Markup = "<b><span size='xx-large'>Answer</span></b>";
 			    }
@@ -64,7 +64,7 @@ namespace BYOJeopardy
 		Label lbValue = new Label(strValue);
 		lbValue.Markup = "<span size='xx-large'>" + strValue + "</span>";	  
 		Label lbTopic = new Label(strTopic);
-		lbTopic.Markup = "<span size='xx-large'>" + strTopic + "</span>";	  
+		lbTopic.Markup = "<span size='xx-large'>" + GLib.Markup.EscapeText(strTopic) + "</span>";	  
 		hbValueAndTopic.Add(lbValue);		  
 		hbValueAndTopic.Add(lbTopic);			  
 		  
@@ -118,7 +118,7 @@ namespace BYOJeopardy
 		  if(lbQuestion.Text == strQuestion)
 		      {
 			  lbQuestion.Text = strAnswer;
-			  lbQuestion.Markup = "<b><span size='48000'>" + strAnswer + "</span></b>";
+			  lbQuestion.Markup = "<b><span size='48000'>" + GLib.Markup.EscapeText(strAnswer) + "</span></b>";
 			  lbBtnAnswer.Markup = "<b><span  size='xx-large'>Question</span></b>";
 			  if(boolAnswer_as_Question)
 		      {
@@ -131,7 +131,7 @@ namespace BYOJeopardy
 		      }else
 			  {
 			  lbQuestion.Text = strQuestion;
-			  lbQuestion.Markup = "<b><span size='48000'>" + strQuestion + "</span></b>";
+			  lbQuestion.Markup = "<b><span size='48000'>" + GLib.Markup.EscapeText(strQuestion) + "</span></b>";
 			  lbBtnAnswer.Markup = "<b><span size='xx-large'>Answer</span></b>";
 			  if(boolAnswer_as_Question)
 		      {

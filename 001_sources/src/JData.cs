@@ -420,6 +420,7 @@ namespace BYOJeopardy
 		      }else
 			  {  
 			      Store.Remove(ref SelectedTopic);
+			      SelectedTopic = new TreeIter();
 			  }
 		      }
 		  
@@ -501,13 +502,13 @@ namespace BYOJeopardy
 	  
 	  void SelectionChanged(object o, EventArgs args)
 	      {
-			 BtnAddQues.Sensitive = true;
-			BtnEditTopic.Sensitive = true;
+			 BtnAddQues.Sensitive = JList.Selection.CountSelectedRows() > 0;
+			BtnEditTopic.Sensitive = JList.Selection.CountSelectedRows() > 0;
 		  TreeModel model;
 		  TreeIter tree;
 		  
 		  JList.Selection.GetSelected(out model, out tree);
-		  if(model.IterParent(out SelectedTopic, tree) == false)
+		  if(JList.Selection.CountSelectedRows() == 0 || model.IterParent(out SelectedTopic, tree) == false)
 		      {
 			  
 			 

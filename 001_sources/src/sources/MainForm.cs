@@ -216,7 +216,7 @@ namespace BYOJeopardy
 						Gtk.VBox vbox1 = new Gtk.VBox();
 						Gtk.EventBox ebox1 = new Gtk.EventBox();
 						Gtk.Label lblQCat = new Gtk.Label(LineIn);
-						lblQCat.Markup = "<b><span size='xx-large'>" + LineIn + "</span></b>";
+						lblQCat.Markup = "<b><span size='xx-large'>" + GLib.Markup.EscapeText(LineIn) + "</span></b>";
 						lblQCat.Wrap = true;
 						lblQCat.SetSizeRequest(100,75);
 						lblQCat.Xpad = 10;
