@@ -1,4 +1,5 @@
-// NUnit tests of Build Your Own Jeopardy, through the BYOJeopardy classes as GtkStart and MainForm join them.
+// NUnit tests of Build Your Own Jeopardy, through the BYOJeopardy classes as GtkStart and MainForm join them,
+// and through the Jeopardy copy's MainForm and JData.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -57,7 +58,7 @@ public class JeopardyTests
 	}
 
 	// Selects a row of the editor's tree, and clicks the editor button, if any, with dialogs answered.
-	TreeView Select(JData editor, string row, string button, params Func<Dialog, ResponseType?>[] answers)
+	TreeView Select(Window editor, string row, string button, params Func<Dialog, ResponseType?>[] answers)
 	{
 		TreeView list = Gui.Field<TreeView>(editor, "JList");
 		list.ExpandToPath(new TreePath(row));
@@ -151,6 +152,25 @@ public class JeopardyTests
 		string warnings = Gui.Warnings("markup", delegate {
 			MainForm form = Open(Gui.GameFile(MarkupGame), Gui.Ok);
 			JButton clue = Gui.FindAll<JButton>(form)[0];
+			clue.Click();
+			ShowsAnswerThenQuestion(Gui.Field<Window>(clue, "QuestionWindow"));
+		});
+		Assert.AreEqual("", warnings);
+	}
+
+	// The Jeopardy copy's clue button stays clickable: each click opens the whole clue, and one press swaps once.
+	[Test]
+	public void JeopardyCopyClueOpensWholeEachClick()
+	{
+		Jeopardy.MainForm form = new Jeopardy.MainForm();
+		form.ShowAll();
+		Gui.Answer(Gui.Pick(Gui.GameFile(MarkupGame)), Gui.Ok);
+		string warnings = Gui.Warnings("markup", delegate {
+			Gui.MenuItem(form, "Open").Activate();
+			Jeopardy.JButton clue = Gui.FindAll<Jeopardy.JButton>(form)[0];
+			clue.Click();
+			Gui.Find<Button>(Gui.Field<Window>(clue, "QuestionWindow"), b => Gui.Labels(b).Contains("Return")).Click();
+			clue.Click();
 			clue.Click();
 			ShowsAnswerThenQuestion(Gui.Field<Window>(clue, "QuestionWindow"));
 		});
@@ -254,6 +274,24 @@ public class JeopardyTests
 		StringAssert.StartsWith("Edit Topic 1 Here\n200;", topics);
 		StringAssert.DoesNotContain("Edit Topic 2 Here", topics);
 		Assert.AreEqual(4 + 4 + 3 * 5, topics.Split('\n').Length - 1);
+	}
+
+	[Test]
+	public void JeopardyCopyEditorButtonsFollowTheSelection()
+	{
+		Jeopardy.JData editor = new Jeopardy.JData();
+		Gui.Answer(Gui.Choose("Create Normal Jeopardy Template"));
+		editor.NewFile();
+		Assert.AreEqual("False,False,False", Gui.Enabled(editor), "nothing is selected at first");
+		Select(editor, "0:0", null);
+		Assert.AreEqual("True,True,True", Gui.Enabled(editor));
+		Select(editor, "0", null);
+		Assert.AreEqual("True,True,False", Gui.Enabled(editor), "a topic has no question to edit");
+		Assert.AreEqual("", Gui.Warnings("VALID_ITER", delegate { Select(editor, "0:0", "BtnDelete"); }));
+		Assert.AreEqual("False,False,False", Gui.Enabled(editor), "nothing is selected after Delete");
+		Select(editor, "1", "BtnDelete");
+		Gui.Field<Button>(editor, "BtnDelete").Click();
+		Assert.AreEqual(4, Gui.Field<TreeStore>(editor, "Store").IterNChildren());
 	}
 
 	[Test]

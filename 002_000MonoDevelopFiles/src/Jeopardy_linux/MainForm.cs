@@ -173,7 +173,7 @@ namespace Jeopardy
 						VBox VTitle = new VBox();
 						EventBox PrimaryTitle = new EventBox();
 						Label FirstCat = new Label(InString);
-						FirstCat.Markup = "<b><span size='xx-large'>" + InString + "</span></b>";
+						FirstCat.Markup = "<b><span size='xx-large'>" + GLib.Markup.EscapeText(InString) + "</span></b>";
 						FirstCat.Wrap = true;
 						FirstCat.SetSizeRequest(100,75);
 						PrimaryTitle.Add(FirstCat);

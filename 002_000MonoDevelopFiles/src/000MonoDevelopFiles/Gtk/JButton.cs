@@ -52,16 +52,22 @@ namespace Jeopardy
 		
 		private void this_Clicked(object sender, EventArgs e) {
 
+			// New widgets for each question window, as closing the last one destroyed its own
+			Question     = new Gtk.Label("");
+			BtnAnswer    = new Gtk.Button();
+			lbBtnAnswer  = new Gtk.Label("Answer");
+			imgBtnAnswer = new Gtk.Image(Stock.GoForward,IconSize.Dialog);
+
 			// Sets text of Question window depending on which was entered as question or answer
 			if ( this.boolAnswer_as_Question ) {
 				// User entered the actual wuestion as AnswerStatement and answer as Question
 				Question.Text=strAnswer;
-				Question.Markup="<b><span size='xx-large'>"+this.strAnswer+"</span></b>";
+				Question.Markup="<b><span size='xx-large'>"+GLib.Markup.EscapeText(this.strAnswer)+"</span></b>";
 				lbBtnAnswer.Text = "Question";
 				lbBtnAnswer.Markup="<b><span size='xx-large'>Question</span></b>";
 			} else {
 				Question.Text=strQuestion;
-				Question.Markup="<b><span size='xx-large'>"+this.strQuestion+"</span></b>";
+				Question.Markup="<b><span size='xx-large'>"+GLib.Markup.EscapeText(this.strQuestion)+"</span></b>";
 				lbBtnAnswer.Text = "Answer";
 				lbBtnAnswer.Markup="<b><span size='xx-large'>Answer</span></b>";
 			}
@@ -86,7 +92,7 @@ namespace Jeopardy
 		  	
 
 		    lbValue.Markup="<span size='xx-large'>"+this.strValue+"</span>";		  		  	
-		    lbTopic.Markup="<span size='xx-large'>"+this.strTopic+"</span>";
+		    lbTopic.Markup="<span size='xx-large'>"+GLib.Markup.EscapeText(this.strTopic)+"</span>";
 
 		  	lbReturn.Markup="<span size='xx-large'>Return</span>";
 		  
@@ -151,7 +157,7 @@ namespace Jeopardy
 			// Send Answer or Question to the Question Text box
 			if ( Question.Text == strQuestion ) {
 				Question.Text=strAnswer;
-				Question.Markup="<b><span size='xx-large'>"+this.strAnswer+"</span></b>";
+				Question.Markup="<b><span size='xx-large'>"+GLib.Markup.EscapeText(this.strAnswer)+"</span></b>";
 				lbBtnAnswer.Markup="<b><span size='xx-large'>Question</span></b>";
 				if (boolAnswer_as_Question)
 					imgBtnAnswer.Stock = Gtk.Stock.GoForward;
@@ -160,7 +166,7 @@ namespace Jeopardy
 					
 			} else {
 				Question.Text=strQuestion;
-				Question.Markup="<b><span size='xx-large'>"+strQuestion+"</span></b>";
+				Question.Markup="<b><span size='xx-large'>"+GLib.Markup.EscapeText(strQuestion)+"</span></b>";
 				lbBtnAnswer.Markup="<b><span size='xx-large'>Answer</span></b>";
 				if ( boolAnswer_as_Question )
 					imgBtnAnswer.Stock = Gtk.Stock.GoBack;

@@ -60,9 +60,9 @@ namespace Jeopardy
 		    BtnSave    	 = SetToolbarButton("Save"          ,Stock.Save       ,Toolbar,IconSize.LargeToolbar);
 		    
 		    // Sets appropriate buttons to inactive initially
-		    BtnEditTopic.State=StateType.Selected;
-		    BtnAddQues.State  =StateType.Selected;
-		    BtnEditQues.State =StateType.Selected;
+		    BtnEditTopic.State=StateType.Insensitive;
+		    BtnAddQues.State  =StateType.Insensitive;
+		    BtnEditQues.State =StateType.Insensitive;
 		
 			// Create new Treeview model, with 6 colums, type boolean for editable feature as well
 		    JList  = new Gtk.TreeView(Store);
@@ -475,6 +475,8 @@ namespace Jeopardy
         		} else  {
         			// Remove Topics
         			Store.Remove(ref SelectedTopic);
+        			// Remove moved the iter on to the next topic, which is not selected
+        			SelectedTopic = new Gtk.TreeIter();
 				}	        	
         	} 	
         }
@@ -562,21 +564,21 @@ namespace Jeopardy
         // Treeview Selection Callback
         //
         private void SelectionChanged(object o, EventArgs args) {
-        	BtnAddQues.Sensitive = true;
-			BtnEditTopic.Sensitive = true;
+        	BtnAddQues.Sensitive = JList.Selection.CountSelectedRows() > 0;
+			BtnEditTopic.Sensitive = JList.Selection.CountSelectedRows() > 0;
         	// same code as above, but just changes state of buttons
         	TreeModel model;
         	TreeIter selectedIter;
         	
         	JList.Selection.GetSelected(out model, out selectedIter);
         	
-        	// if there is not a parent, user clicked on topic...
-        	if (!model.IterParent(out SelectedTopic,selectedIter)) {
+        	// if nothing is selected, or there is not a parent, user clicked on topic or on nothing...
+        	if (JList.Selection.CountSelectedRows() == 0 || !model.IterParent(out SelectedTopic,selectedIter)) {
         		SelectedQues = new Gtk.TreeIter();
         		SelectedTopic = selectedIter;
         		
         		// Disable edit button for question
-			   	BtnEditQues.State=StateType.Selected;
+			   	BtnEditQues.State=StateType.Insensitive;
 			   	
 			} else {
 				SelectedQues=selectedIter;
