@@ -1,8 +1,8 @@
 # Builds Build Your Own Jeopardy with Mono (Debian: mono-devel, libgtk2.0-cil-dev)
 # and its NUnit tests (Debian: nunit-console, libnunit-cil-dev, xvfb, xauth).
 
-SOURCES := $(shell find 001_sources 002_000MonoDevelopFiles -name '*.cs')
-ICONS := 001_sources/src/J16.png 001_sources/src/BYOJ128.png
+SOURCES := $(shell find BYOJeopardy Jeopardy -name '*.cs')
+ICONS := BYOJeopardy/J16.png BYOJeopardy/BYOJ128.png
 TESTS := $(wildcard tests/*.cs)
 
 all: BYOJeopardy.exe
