@@ -58,35 +58,35 @@ namespace BYOJeopardy
 		
 		JList.HeadersVisible = true;
 		
-		CellRendererText textRenderer = new CellRendererText ();
-		textRenderer.Edited += CellEdited;
-		TreeViewColumn textColumn4 = new TreeViewColumn ();
-		textColumn4.Title = "Topic";
-		textColumn4.PackStart (textRenderer, true);
-		textColumn4.AddAttribute (textRenderer, "text", 0);
-		textColumn4.AddAttribute (textRenderer, "editable", 1);
-		textColumn4.Expand = true;
-		JList.AppendColumn (textColumn4);
+		CellRendererText topicRenderer = new CellRendererText ();
+		topicRenderer.Edited += CellEdited;
+		TreeViewColumn topicColumn = new TreeViewColumn ();
+		topicColumn.Title = "Topic";
+		topicColumn.PackStart (topicRenderer, true);
+		topicColumn.AddAttribute (topicRenderer, "text", 0);
+		topicColumn.AddAttribute (topicRenderer, "editable", 1);
+		topicColumn.Expand = true;
+		JList.AppendColumn (topicColumn);
 		
-		CellRendererText textRenderer1 = new CellRendererText ();
-		textRenderer1.Edited += CellEdited;
-		TreeViewColumn textColumn1 = new TreeViewColumn ();
-		textColumn1.Title = "Question";
-		textColumn1.PackStart (textRenderer1, true);
-		textColumn1.AddAttribute (textRenderer1, "text", 2);
-		textColumn1.AddAttribute (textRenderer1, "editable", 3);
-		textColumn1.Expand = true;
-		JList.AppendColumn (textColumn1);
+		CellRendererText questionRenderer = new CellRendererText ();
+		questionRenderer.Edited += CellEdited;
+		TreeViewColumn questionColumn = new TreeViewColumn ();
+		questionColumn.Title = "Question";
+		questionColumn.PackStart (questionRenderer, true);
+		questionColumn.AddAttribute (questionRenderer, "text", 2);
+		questionColumn.AddAttribute (questionRenderer, "editable", 3);
+		questionColumn.Expand = true;
+		JList.AppendColumn (questionColumn);
 		
-		CellRendererText textRenderer2 = new CellRendererText ();
-		textRenderer2.Edited += CellEdited;
-		TreeViewColumn textColumn2 = new TreeViewColumn ();
-		textColumn2.Title = "Answer";
-		textColumn2.PackStart (textRenderer2, true);
-		textColumn2.AddAttribute (textRenderer2, "text", 4);
-		textColumn2.AddAttribute (textRenderer2, "editable", 5);
-		textColumn2.Expand = true;
-		JList.AppendColumn (textColumn2);	      
+		CellRendererText answerRenderer = new CellRendererText ();
+		answerRenderer.Edited += CellEdited;
+		TreeViewColumn answerColumn = new TreeViewColumn ();
+		answerColumn.Title = "Answer";
+		answerColumn.PackStart (answerRenderer, true);
+		answerColumn.AddAttribute (answerRenderer, "text", 4);
+		answerColumn.AddAttribute (answerRenderer, "editable", 5);
+		answerColumn.Expand = true;
+		JList.AppendColumn (answerColumn);	      
 		
 		JList.Selection.Mode = SelectionMode.Single;
 		
@@ -150,23 +150,23 @@ namespace BYOJeopardy
 			      	  try 
 					      {
 						  StreamReader JReader = File.OpenText(filechooser.Filename);
-						  string strTopicLoad = JReader.ReadLine();
-						  if(strTopicLoad != null)  
+						  string strLine = JReader.ReadLine();
+						  if(strLine != null)  
 						      {
 							  
 							  do 
 							      {
 								  TreeIter DataIter = new TreeIter(); 
 								  DataIter = Store.AppendNode();
-								  Store.SetValue (DataIter, 0, strTopicLoad);
+								  Store.SetValue (DataIter, 0, strLine);
 								  Store.SetValue (DataIter, 1, true);
-								  strTopicLoad = JReader.ReadLine();
-								  if(strTopicLoad != null)
+								  strLine = JReader.ReadLine();
+								  if(strLine != null)
 								  {
 								  do
 									 {
 
-									      string[] strData = strTopicLoad.Split(';');
+									      string[] strData = strLine.Split(';');
 									      if(strData.Length > 1)
 										  {									      
 											  TreeIter ChildIter = new TreeIter(); 
@@ -177,15 +177,15 @@ namespace BYOJeopardy
 											  Store.SetValue (ChildIter, 3, true);
 											  Store.SetValue (ChildIter, 4, strData[2].ToString());
 											  Store.SetValue (ChildIter, 5, true);
-										      	strTopicLoad = JReader.ReadLine();
+										      	strLine = JReader.ReadLine();
 										  }else
 										      {
 										      
 											  break;
 										      }
-									 }while(strTopicLoad != null);
+									 }while(strLine != null);
 								      }
-							      }while(strTopicLoad != null);
+							      }while(strLine != null);
 						      }
 						  JReader.Close();
 					      }
@@ -257,7 +257,7 @@ namespace BYOJeopardy
 	      private void CellEdited (object sender, EditedArgs e)
 	      {
 	
-		  int druck = 0;
+		  int column = 0;
 		
 		  CellRendererText CR = (CellRendererText) sender;
 		  for(int i=0;i < JList.Columns.Length;i++)
@@ -268,7 +268,7 @@ namespace BYOJeopardy
 				  if(JList.Columns[i].CellRenderers[j].Equals(CR))
 				      {
 				  
-					  druck =i;
+					  column =i;
 					  i=JList.Columns.Length;
 					  break;
 					  
@@ -277,12 +277,12 @@ namespace BYOJeopardy
 		      }
 		  
 		  TreeModel model;
-		  TreeIter tree;
-		  JList.Selection.GetSelected(out model, out tree);
+		  TreeIter selectedIter;
+		  JList.Selection.GetSelected(out model, out selectedIter);
 
-		  if(!tree.Equals(default(TreeIter)))
+		  if(!selectedIter.Equals(default(TreeIter)))
 		      {	  
-			  model.SetValue(tree, (druck*2), e.NewText.Replace(";","."));
+			  model.SetValue(selectedIter, (column*2), e.NewText.Replace(";","."));
 		      }
 		      
 	      }
@@ -348,33 +348,33 @@ namespace BYOJeopardy
 				Question.Text = Store.GetValue(SelectedQues, 2).ToString();
 				Answer.Text = Store.GetValue(SelectedQues, 4).ToString();
 			 }
-		 HBox vbValue = new HBox();
-		  HBox vbQuestion = new HBox();
-		   HBox vbAnswer = new HBox();
+		 HBox hbValue = new HBox();
+		  HBox hbQuestion = new HBox();
+		   HBox hbAnswer = new HBox();
 		 Label lbValue = new Label("Value");
 		 lbValue.WidthRequest = 75;
 		  Label lbQuestion = new Label("Question");
 		 lbQuestion.WidthRequest = 75;
 		  Label lbAnswer = new Label("Answer");
 		 lbAnswer.WidthRequest = 75;
-		vbValue.Add(lbValue);
-		  vbValue.Add(Value);
-		  vbValue.SetChildPacking(lbValue, false, false,2, PackType.Start);
+		hbValue.Add(lbValue);
+		  hbValue.Add(Value);
+		  hbValue.SetChildPacking(lbValue, false, false,2, PackType.Start);
 		  
 		  
 		  
-		  vbQuestion.Add(lbQuestion);
-		  vbQuestion.Add(Question);
-		  vbQuestion.SetChildPacking(lbQuestion, false, false, 2, PackType.Start);
+		  hbQuestion.Add(lbQuestion);
+		  hbQuestion.Add(Question);
+		  hbQuestion.SetChildPacking(lbQuestion, false, false, 2, PackType.Start);
 		  
-		  vbAnswer.Add(lbAnswer);
-		  vbAnswer.Add(Answer);
-		  vbAnswer.SetChildPacking(lbAnswer, false, false, 2, PackType.Start);
+		  hbAnswer.Add(lbAnswer);
+		  hbAnswer.Add(Answer);
+		  hbAnswer.SetChildPacking(lbAnswer, false, false, 2, PackType.Start);
 		  
 		  AddQuesDialog.VBox.Add(lb);
-		  AddQuesDialog.VBox.Add(vbValue);
-		  AddQuesDialog.VBox.Add(vbQuestion);
-		  AddQuesDialog.VBox.Add(vbAnswer);
+		  AddQuesDialog.VBox.Add(hbValue);
+		  AddQuesDialog.VBox.Add(hbQuestion);
+		  AddQuesDialog.VBox.Add(hbAnswer);
 
 		AddQuesDialog.Response += new ResponseHandler(AddQuesResp);
 		AddQuesDialog.ShowAll();
@@ -478,20 +478,20 @@ namespace BYOJeopardy
 	      {
 		  
 		  TreeModel model;
-		  TreeIter tree;
+		  TreeIter selectedIter;
 		  
-		  JList.Selection.GetSelected(out model, out tree);
-		  if(model.IterParent(out SelectedTopic, tree) == false)
+		  JList.Selection.GetSelected(out model, out selectedIter);
+		  if(model.IterParent(out SelectedTopic, selectedIter) == false)
 		      {
 			  
 			 
 			  SelectedQues = new TreeIter();
 			  
-			  SelectedTopic = tree;
+			  SelectedTopic = selectedIter;
 			  this.BtnAddTopic_Clicked(BtnEditTopic, new EventArgs());
 		      }else
 			  {
-			      SelectedQues = tree;
+			      SelectedQues = selectedIter;
 			      this.BtnAddQues_Clicked(BtnEditQues, new EventArgs());
 
 
@@ -505,21 +505,21 @@ namespace BYOJeopardy
 			 BtnAddQues.Sensitive = JList.Selection.CountSelectedRows() > 0;
 			BtnEditTopic.Sensitive = JList.Selection.CountSelectedRows() > 0;
 		  TreeModel model;
-		  TreeIter tree;
+		  TreeIter selectedIter;
 		  
-		  JList.Selection.GetSelected(out model, out tree);
-		  if(JList.Selection.CountSelectedRows() == 0 || model.IterParent(out SelectedTopic, tree) == false)
+		  JList.Selection.GetSelected(out model, out selectedIter);
+		  if(JList.Selection.CountSelectedRows() == 0 || model.IterParent(out SelectedTopic, selectedIter) == false)
 		      {
 			  
 			 
 			  SelectedQues = new TreeIter();
 			  
-			  SelectedTopic = tree;
+			  SelectedTopic = selectedIter;
 			    
 			  BtnEditQues.State = StateType.Insensitive;
 		      }else
 			  {
-				SelectedQues = tree;   
+				SelectedQues = selectedIter;   
 				BtnEditQues.Sensitive = true;	   
 	      			
 			  }
@@ -530,23 +530,23 @@ namespace BYOJeopardy
 	  	  public void NewFile()
 	      {
 
-		  Dialog PerformUserDialog = new Dialog("Create File",this,DialogFlags.DestroyWithParent,"");
-		  PerformUserDialog.Icon = RenderIcon("BYOJ16", Gtk.IconSize.Dialog,"Build Your Own Jeopardy");
+		  Dialog TemplateDialog = new Dialog("Create File",this,DialogFlags.DestroyWithParent,"");
+		  TemplateDialog.Icon = RenderIcon("BYOJ16", Gtk.IconSize.Dialog,"Build Your Own Jeopardy");
 
-		  PerformUserDialog.AddButton ("Cancel", Gtk.ResponseType.Cancel);
-		 PerformUserDialog.AddButton ("OK", Gtk.ResponseType.Ok);		  
+		  TemplateDialog.AddButton ("Cancel", Gtk.ResponseType.Cancel);
+		 TemplateDialog.AddButton ("OK", Gtk.ResponseType.Ok);		  
 		RBtnNormalJeopardy = new RadioButton("Create Normal Jeopardy Template");
 		RBtnDoubleJeopardy = new RadioButton(RBtnNormalJeopardy, "Create Double Jeopardy Template");
 		RadioButton RBtnNone = new RadioButton(RBtnNormalJeopardy, "Create empty Jeopardy");
 
 		
 		 
-		 PerformUserDialog.VBox.Add(RBtnNormalJeopardy); 
-		 PerformUserDialog.VBox.Add(RBtnDoubleJeopardy); 
-		 PerformUserDialog.VBox.Add(RBtnNone); 
-		PerformUserDialog.Response += new ResponseHandler(TemplateDialogResp);
-		PerformUserDialog.ShowAll();
-		PerformUserDialog.Run();
+		 TemplateDialog.VBox.Add(RBtnNormalJeopardy); 
+		 TemplateDialog.VBox.Add(RBtnDoubleJeopardy); 
+		 TemplateDialog.VBox.Add(RBtnNone); 
+		TemplateDialog.Response += new ResponseHandler(TemplateDialogResp);
+		TemplateDialog.ShowAll();
+		TemplateDialog.Run();
 	      }
 	  	void TemplateDialogResp(object sender, ResponseArgs args)
 	      {
@@ -566,17 +566,17 @@ namespace BYOJeopardy
 
 						  TreeIter QuestionIter = new TreeIter(); 
 						  QuestionIter = Store.AppendNode(TopicIter);
-						  string Value = "";
+						  string TemplateValue = "";
 						  if(RBtnNormalJeopardy.Active == tf)
 						      {
-							  Value = Convert.ToString(j*100);
+							  TemplateValue = Convert.ToString(j*100);
 						      }else
 							  {
 							      
-							      Value = Convert.ToString(j*200);
+							      TemplateValue = Convert.ToString(j*200);
 							      DoubleJeopardy = true;
 							  }
-						  Store.SetValue (QuestionIter, 0, Value);
+						  Store.SetValue (QuestionIter, 0, TemplateValue);
 						  Store.SetValue (QuestionIter, 1, true);
 						  Store.SetValue (QuestionIter, 2, "Edit Question Here");
 						  Store.SetValue (QuestionIter, 3, true);
@@ -594,8 +594,8 @@ namespace BYOJeopardy
 			  this.Load();
 			  
 			  }
-		  Dialog PerformUserDlg = (Dialog) sender;
-		  PerformUserDlg.Destroy();
+		  Dialog TemplateDlg = (Dialog) sender;
+		  TemplateDlg.Destroy();
 	  }
 	  
 

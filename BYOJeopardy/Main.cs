@@ -16,9 +16,9 @@ namespace BYOJeopardy
 	  public static void Main(string[] args) 
 	      {
 		  Application.Init();
-		  MainForm Splash = new MainForm();
-		  Splash.DeleteEvent += new DeleteEventHandler(delete_cb);
-		  Splash.Load();
+		  MainForm Form = new MainForm();
+		  Form.DeleteEvent += new DeleteEventHandler(delete_cb);
+		  Form.Load();
 		  
 		  Application.Run();
 	      }

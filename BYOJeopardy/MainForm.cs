@@ -213,31 +213,31 @@ namespace BYOJeopardy
 					if(LineIn != null){
 					do
 					{
-						Gtk.VBox vbox1 = new Gtk.VBox();
-						Gtk.EventBox ebox1 = new Gtk.EventBox();
+						Gtk.VBox TopicBox = new Gtk.VBox();
+						Gtk.EventBox TopicLabelBox = new Gtk.EventBox();
 						Gtk.Label lblQCat = new Gtk.Label(LineIn);
 						lblQCat.Markup = "<b><span size='xx-large'>" + GLib.Markup.EscapeText(LineIn) + "</span></b>";
 						lblQCat.Wrap = true;
 						lblQCat.SetSizeRequest(100,75);
 						lblQCat.Xpad = 10;
 						lblQCat.Justify = Justification.Center;
-						ebox1.Add(lblQCat);
-						vbox1.Add(ebox1);
+						TopicLabelBox.Add(lblQCat);
+						TopicBox.Add(TopicLabelBox);
 
 						LineIn = ReadFile.ReadLine();
 						if(LineIn != null){
 						do{
-							string[] format = LineIn.Split(Convert.ToChar(";"));
-							if (format.Length > 1){
+							string[] QuestionData = LineIn.Split(Convert.ToChar(";"));
+							if (QuestionData.Length > 1){
 								
 								//Make buttons
 								
-								//Figure valueToken [0] and QSize 	[1]
-								JButton Qbtns = new JButton(
-									"$" + format[0].ToString(), 	lblQCat.Text,
-									format[1].ToString(), 
-									format[2].ToString(), RBtnasQuestionJeopardy.Active);
-								vbox1.Add(Qbtns);
+								//Value [0], question [1] and answer [2]
+								JButton QuestionButton = new JButton(
+									"$" + QuestionData[0].ToString(), 	lblQCat.Text,
+									QuestionData[1].ToString(), 
+									QuestionData[2].ToString(), RBtnasQuestionJeopardy.Active);
+								TopicBox.Add(QuestionButton);
 							} else {
 								break;
 							}
@@ -245,9 +245,9 @@ namespace BYOJeopardy
 							
 						} while( LineIn != null);}
 						
-						vbox1.WidthRequest = 100;
-						ButtonBox.Add(vbox1);
-						ButtonBox.SetChildPacking(vbox1, true, true, 0, Gtk.PackType.Start);
+						TopicBox.WidthRequest = 100;
+						ButtonBox.Add(TopicBox);
+						ButtonBox.SetChildPacking(TopicBox, true, true, 0, Gtk.PackType.Start);
 						ButtonBox.ShowAll();
 					} while( LineIn != null);}
 
