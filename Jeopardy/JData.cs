@@ -37,7 +37,7 @@ namespace Jeopardy
 		internal string FileName="";
 		
 		//
-		// JData Constructor - Class for Displaying the Main Jeopardy Menu to edit questions and create the .jep file
+		// JData Constructor - Class for Displaying the Main Jeopardy Menu to edit questions and create the .byj file
 		//
 		public JData() : base("Jeopardy Database") {
 		
@@ -185,7 +185,7 @@ namespace Jeopardy
         }
         
         //
-        // Response from a user selecting a .jep file to open
+        // Response from a user selecting a .byj file to open
         //
         private void OpenJeopardy(object sender, Gtk.ResponseArgs args) {
 			Gtk.FileChooserDialog fcOpenJeopardyFile=(Gtk.FileChooserDialog)sender;
@@ -326,12 +326,12 @@ namespace Jeopardy
         private void CellEdited(object sender, EditedArgs e) {
         	// used to find out what column was edited, 0=topic,2=question,4=answer
         	int ColumnNumber = 0; 
-        	CellRendererText SendWindow = (CellRendererText)sender;
+        	CellRendererText SendRenderer = (CellRendererText)sender;
         	 
         	// Cycle through columns to see what was edited
        		for (int i=0; i<JList.Columns.Length;i++) {
         		for (int j=0; j<JList.Columns[i].CellRenderers.Length; j++) {
-        			if (JList.Columns[i].CellRenderers[j].Equals(SendWindow))
+        			if (JList.Columns[i].CellRenderers[j].Equals(SendRenderer))
         				ColumnNumber = i; 
         		}
         	} 

@@ -54,15 +54,15 @@ namespace Jeopardy
 		
 		public Pixbuf PicStream(string filename)
 		{
-			Assembly si = Assembly.GetExecutingAssembly();
+			Assembly thisExe = Assembly.GetExecutingAssembly();
 			string baseDir= "";
 			string os =System.Environment.OSVersion.ToString().ToLower();
 			if (os.IndexOf("unix") == -1 && os.IndexOf("macintosh") == -1)
-				baseDir = si.GetName().Name + ".";
+				baseDir = thisExe.GetName().Name + ".";
 			Console.WriteLine("Pic:" + baseDir + filename);
 		 	try
 			{
-			return new Pixbuf(si,baseDir + filename);
+			return new Pixbuf(thisExe,baseDir + filename);
 			}
 			catch
 			{
@@ -72,15 +72,15 @@ namespace Jeopardy
 		
 		private Button SetToolbarButton(string Label, string stock_id, Toolbar SetToolbar, Gtk.IconSize IconSize1)
 		{
-			Button SR = new Button();
-			VBox Btn = new VBox();
+			Button setBtn = new Button();
+			VBox ToolBarVert = new VBox();
 			Gtk.Image BtnImg = new Gtk.Image(stock_id,IconSize1);
 			Gtk.Label BtnLbl = new Gtk.Label(Label);
-			Btn.Add(BtnImg);
-			Btn.Add(BtnLbl);
-			SR.Add(Btn);
-			SetToolbar.Add(SR);
-			return SR;
+			ToolBarVert.Add(BtnImg);
+			ToolBarVert.Add(BtnLbl);
+			setBtn.Add(ToolBarVert);
+			SetToolbar.Add(setBtn);
+			return setBtn;
 		}
 		private void AddImageMenuItem(ImageMenuItem NewItem, string stock_id, Menu SetMenu)
 		{
@@ -128,13 +128,13 @@ namespace Jeopardy
 		}
 		private void OpenJeopardy(object sender, Gtk.ResponseArgs args)
 		{
-			Gtk.FileChooserDialog NFD = ((Gtk.FileChooserDialog)sender);
+			Gtk.FileChooserDialog ItemOpenDialog = ((Gtk.FileChooserDialog)sender);
 			if(args.ResponseId == Gtk.ResponseType.Ok)
 			{
-				NFD.HideAll();
-				this.OpenBYOJFile(NFD.Filename);
+				ItemOpenDialog.HideAll();
+				this.OpenBYOJFile(ItemOpenDialog.Filename);
 			}
-			NFD.Destroy();
+			ItemOpenDialog.Destroy();
 		}
 		
 		private void OpenBYOJFile(string TryFileName)
@@ -147,16 +147,16 @@ namespace Jeopardy
 		}
 		public void OpenFormat()
 		{
-			Gtk.Dialog DialogB = new Gtk.Dialog("Jeopardy Format",this,Gtk.DialogFlags.DestroyWithParent,"");
-			DialogB.Icon = this.RenderIcon("BYOJ16",Gtk.IconSize.Dialog ,"Build Your Own Jeopardy");
-			DialogB.AddButton("OK", Gtk.ResponseType.Ok);
+			Gtk.Dialog FormatDialog = new Gtk.Dialog("Jeopardy Format",this,Gtk.DialogFlags.DestroyWithParent,"");
+			FormatDialog.Icon = this.RenderIcon("BYOJ16",Gtk.IconSize.Dialog ,"Build Your Own Jeopardy");
+			FormatDialog.AddButton("OK", Gtk.ResponseType.Ok);
 			RBtnasQuestionJeopardy = new RadioButton("Player must answer in the form of a Question");
 			Gtk.RadioButton RBtnasQuestionExam = new RadioButton(RBtnasQuestionJeopardy,"Player answers the question");
-			DialogB.VBox.Add(RBtnasQuestionJeopardy);
-			DialogB.VBox.Add(RBtnasQuestionExam);
-			DialogB.Response += new Gtk.ResponseHandler(FormatDialogResp);
-			DialogB.ShowAll();
-			DialogB.Run();
+			FormatDialog.VBox.Add(RBtnasQuestionJeopardy);
+			FormatDialog.VBox.Add(RBtnasQuestionExam);
+			FormatDialog.Response += new Gtk.ResponseHandler(FormatDialogResp);
+			FormatDialog.ShowAll();
+			FormatDialog.Run();
 		}
 		internal RadioButton RBtnasQuestionJeopardy = new RadioButton("Create Normal Jeopardy Template");
 		private void FormatDialogResp(object sender, Gtk.ResponseArgs args)
@@ -172,21 +172,21 @@ namespace Jeopardy
 					{
 						VBox VTitle = new VBox();
 						EventBox PrimaryTitle = new EventBox();
-						Label FirstCat = new Label(InString);
-						FirstCat.Markup = "<b><span size='xx-large'>" + GLib.Markup.EscapeText(InString) + "</span></b>";
-						FirstCat.Wrap = true;
-						FirstCat.SetSizeRequest(100,75);
-						PrimaryTitle.Add(FirstCat);
+						Label TopicLabel = new Label(InString);
+						TopicLabel.Markup = "<b><span size='xx-large'>" + GLib.Markup.EscapeText(InString) + "</span></b>";
+						TopicLabel.Wrap = true;
+						TopicLabel.SetSizeRequest(100,75);
+						PrimaryTitle.Add(TopicLabel);
 						VTitle.Add(PrimaryTitle);
 							InString = TReader.ReadLine();
 							while(InString != null)
 							{
-								string[] Split2;
+								string[] QuestionData;
 								JButton NewButton;
-								Split2 = InString.Split(Convert.ToChar(";"));
-								if(Split2.Length > 1)
+								QuestionData = InString.Split(Convert.ToChar(";"));
+								if(QuestionData.Length > 1)
 								{
-									NewButton = new	JButton("$" + Split2[0].ToString(),FirstCat.Text.ToString(),Split2[1].ToString(),Split2[2].ToString(),this.RBtnasQuestionJeopardy.Active);
+									NewButton = new	JButton("$" + QuestionData[0].ToString(),TopicLabel.Text.ToString(),QuestionData[1].ToString(),QuestionData[2].ToString(),this.RBtnasQuestionJeopardy.Active);
 									VTitle.Add(NewButton);
 								}
 								else
@@ -208,8 +208,8 @@ namespace Jeopardy
 					return;
 				}
 			}
-			Gtk.Dialog DialogB = ((Gtk.Dialog)sender);
-			DialogB.Destroy();
+			Gtk.Dialog FormatDialog = ((Gtk.Dialog)sender);
+			FormatDialog.Destroy();
 		}
 		private void ClearScreen()
 		{
