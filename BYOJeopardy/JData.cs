@@ -95,7 +95,7 @@ namespace BYOJeopardy
 		
 		EditSpace.Add(ScrolledResults);
 		EditSpace.Add(toolbar1);
-		EditSpace.SetChildPacking(toolbar1, false, false,Convert.ToUInt32( 0),PackType.Start);
+		EditSpace.SetChildPacking(toolbar1, false, false,0,PackType.Start);
 		Add(EditSpace);
 		  SetSizeRequest(600, 400);
 		  BtnAddTopic.Clicked += new EventHandler(BtnAddTopic_Clicked);
@@ -171,11 +171,11 @@ namespace BYOJeopardy
 										  {									      
 											  TreeIter ChildIter = new TreeIter(); 
 											  ChildIter=Store.AppendNode(DataIter);
-											  Store.SetValue (ChildIter, 0, strData[0].ToString());
+											  Store.SetValue (ChildIter, 0, strData[0]);
 											  Store.SetValue (ChildIter, 1, true);
-											  Store.SetValue (ChildIter, 2,  strData[1].ToString());
+											  Store.SetValue (ChildIter, 2,  strData[1]);
 											  Store.SetValue (ChildIter, 3, true);
-											  Store.SetValue (ChildIter, 4, strData[2].ToString());
+											  Store.SetValue (ChildIter, 4, strData[2]);
 											  Store.SetValue (ChildIter, 5, true);
 										      	strLine = JReader.ReadLine();
 										  }else
@@ -550,10 +550,9 @@ namespace BYOJeopardy
 	      }
 	  	void TemplateDialogResp(object sender, ResponseArgs args)
 	      {
-		  bool tf = true;
 		  if(args.ResponseId == ResponseType.Ok)
 		      {
-			  if(RBtnNormalJeopardy.Active == tf | RBtnDoubleJeopardy.Active ==  tf)
+			  if(RBtnNormalJeopardy.Active | RBtnDoubleJeopardy.Active)
 			      {
 				  for(int i = 1; i <= 5; i++)
 				      {
@@ -567,7 +566,7 @@ namespace BYOJeopardy
 						  TreeIter QuestionIter = new TreeIter(); 
 						  QuestionIter = Store.AppendNode(TopicIter);
 						  string TemplateValue = "";
-						  if(RBtnNormalJeopardy.Active == tf)
+						  if(RBtnNormalJeopardy.Active)
 						      {
 							  TemplateValue = Convert.ToString(j*100);
 						      }else

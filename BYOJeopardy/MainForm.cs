@@ -69,24 +69,10 @@ namespace BYOJeopardy
 			Assembly thisExe;
 			thisExe = Assembly.GetExecutingAssembly();
 			
-			string path = "";
-			string OSize = Environment.OSVersion.ToString().ToLower();
-
-			
-			if (OSize.IndexOf("linux") != -1) {
-			}
-			if (OSize.IndexOf("unix") != -1) {
-			}
-			else if (OSize.IndexOf("macintosh") != -1) {
-			}
-			else {
-				path = "";
-			}
 			try {
-				return new Gdk.Pixbuf(thisExe, path + filename);
+				return new Gdk.Pixbuf(thisExe, filename);
 			}
 			catch {}
-			finally {}
 			return null;
 		}
 		
@@ -106,10 +92,10 @@ namespace BYOJeopardy
 			ShowAll();
 			for (int i = 0 ; i <= Environment.GetCommandLineArgs().Length-1 ; i++ )
 			{
-				Console.WriteLine(Environment.GetCommandLineArgs()[i].ToString());
-				if(System.IO.Path.GetExtension(Environment.GetCommandLineArgs()[i].ToString()) == ".byj")
+				Console.WriteLine(Environment.GetCommandLineArgs()[i]);
+				if(System.IO.Path.GetExtension(Environment.GetCommandLineArgs()[i]) == ".byj")
 				{
-					OpenBYOJFile(Environment.GetCommandLineArgs()[i].ToString());
+					OpenBYOJFile(Environment.GetCommandLineArgs()[i]);
 				}
 			}
 		}
@@ -130,8 +116,8 @@ namespace BYOJeopardy
 			
 
 			OpenFileBox.Icon = this.RenderIcon("BYOJ16", Gtk.IconSize.Dialog, "Build Your Own Jeopardy");
-			OpenFileBox.AddButton("Cancel", (int)Gtk.ResponseType.Cancel);
-			OpenFileBox.AddButton ("OK", (int)Gtk.ResponseType.Ok);
+			OpenFileBox.AddButton("Cancel", Gtk.ResponseType.Cancel);
+			OpenFileBox.AddButton ("OK", Gtk.ResponseType.Ok);
 			OpenFileBox.Response += OpenJeopardy;
 			OpenFileBox.Run ();
 		}
@@ -150,7 +136,7 @@ namespace BYOJeopardy
 		private void OpenJeopardy(object sender, Gtk.ResponseArgs args) {
 			
 			Gtk.FileChooserDialog OpenFileBox = (Gtk.FileChooserDialog)sender;
-			if ((int)args.ResponseId == (int)Gtk.ResponseType.Ok) {
+			if (args.ResponseId == Gtk.ResponseType.Ok) {
 				OpenFileBox.HideAll();
 				OpenBYOJFile(OpenFileBox.Filename);
 			}
@@ -175,7 +161,7 @@ namespace BYOJeopardy
 				this, 
 				Gtk.DialogFlags.DestroyWithParent, "");
 			OpenFormatDialog.Icon = this.RenderIcon("BYOJ16", Gtk.IconSize.Dialog, "Build Your Own Jeopardy");
-			OpenFormatDialog.AddButton ("OK", (int)Gtk.ResponseType.Ok);
+			OpenFormatDialog.AddButton ("OK", Gtk.ResponseType.Ok);
 
 			RBtnasQuestionJeopardy = new Gtk.RadioButton (
 				"Player must answer in the form of a question");
@@ -199,7 +185,7 @@ namespace BYOJeopardy
 			Gtk.Dialog OpenFormatDialog = (Gtk.Dialog)sender;
 			OpenFormatDialog.Hide();
 
-			if ((int)args.ResponseId == (int)Gtk.ResponseType.Ok) {
+			if (args.ResponseId == Gtk.ResponseType.Ok) {
 
 				try {
 					ClearScreen();
@@ -227,16 +213,16 @@ namespace BYOJeopardy
 						LineIn = ReadFile.ReadLine();
 						if(LineIn != null){
 						do{
-							string[] QuestionData = LineIn.Split(Convert.ToChar(";"));
+							string[] QuestionData = LineIn.Split(';');
 							if (QuestionData.Length > 1){
 								
 								//Make buttons
 								
 								//Value [0], question [1] and answer [2]
 								JButton QuestionButton = new JButton(
-									"$" + QuestionData[0].ToString(), 	lblQCat.Text,
-									QuestionData[1].ToString(), 
-									QuestionData[2].ToString(), RBtnasQuestionJeopardy.Active);
+									"$" + QuestionData[0], 	lblQCat.Text,
+									QuestionData[1], 
+									QuestionData[2], RBtnasQuestionJeopardy.Active);
 								TopicBox.Add(QuestionButton);
 							} else {
 								break;

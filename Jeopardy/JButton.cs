@@ -138,8 +138,8 @@ namespace Jeopardy
 		    BtnAnswer.Clicked += new EventHandler( BtnAnswer_Clicked );
 
 		    // Keep Buttons at bottom or window			
-			vbQuestionFrame.SetChildPacking(hbButtons,false,false,System.Convert.ToUInt32(0),PackType.Start);
-			vbQuestionFrame.SetChildPacking(ebLabels,false,false,System.Convert.ToUInt32(2),PackType.Start);
+			vbQuestionFrame.SetChildPacking(hbButtons,false,false,0,PackType.Start);
+			vbQuestionFrame.SetChildPacking(ebLabels,false,false,2,PackType.Start);
 
 			QuestionWindow.Fullscreen();
 			

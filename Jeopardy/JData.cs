@@ -118,7 +118,7 @@ namespace Jeopardy
 		    hbFrame.Add(Scroll);
 		    hbFrame.Add(Toolbar);
 		    
-		    hbFrame.SetChildPacking(Toolbar,false,false,Convert.ToUInt32(0),PackType.Start);
+		    hbFrame.SetChildPacking(Toolbar,false,false,0,PackType.Start);
 		    
 		    this.Add(hbFrame);
 		    
@@ -225,11 +225,11 @@ namespace Jeopardy
 									InputQuestion = Store.AppendNode(InputTopicOpen);
 									
 									// Gtk.Treeview has columns 0,2,4 are the editable strings
-									Store.SetValue(InputQuestion,0,split[0].ToString());
+									Store.SetValue(InputQuestion,0,split[0]);
 									Store.SetValue(InputQuestion,1,true);
-									Store.SetValue(InputQuestion,2,split[1].ToString());
+									Store.SetValue(InputQuestion,2,split[1]);
 									Store.SetValue(InputQuestion,3,true);
-									Store.SetValue(InputQuestion,4,split[2].ToString());
+									Store.SetValue(InputQuestion,4,split[2]);
 									Store.SetValue(InputQuestion,5,true);
 								} else {
 									// If not a valid question set, stop reading this topic to see if
@@ -385,9 +385,9 @@ namespace Jeopardy
 				 	} else {
 				 		// if no children, set beginning value
 				 		if (DoubleJeopardy)
-		 					Value.Text=Convert.ToString("200");
+		 					Value.Text="200";
 		 				else
-				 			Value.Text=Convert.ToString("100");			 		
+				 			Value.Text="100";			 		
 				 	}
 			 	} catch {
 			 		// if error, do nothing

@@ -42,7 +42,7 @@ namespace Jeopardy
 			MainJeopardy.Markup = "<b><span size='xx-large'> Welcome to Jeopardy </span></b>";
 			BasicBox.Add(BasicMenu);
 			BasicBox.Add(ButtonBox);
-			BasicBox.SetChildPacking(BasicMenu,false,false,0,0);
+			BasicBox.SetChildPacking(BasicMenu,false,false,0,PackType.Start);
 			this.Add(BasicBox);
 			ItemMin.Activated +=new EventHandler(ItemMin_Clicked);
 			ItemQuit.Activated +=new EventHandler(ItemQuit_Clicked);
@@ -92,16 +92,15 @@ namespace Jeopardy
 			this.ShowAll();
 			for(int i = 0;i <= System.Environment.GetCommandLineArgs().Length-1;i++)
 			{
-				Console.WriteLine(System.Environment.GetCommandLineArgs()[i].ToString());
-				if(	System.IO.Path.GetExtension(System.Environment.GetCommandLineArgs()[i].ToString()) == ".byj")
-					this.OpenBYOJFile(System.Environment.GetCommandLineArgs()[i].ToString());
+				Console.WriteLine(System.Environment.GetCommandLineArgs()[i]);
+				if(	System.IO.Path.GetExtension(System.Environment.GetCommandLineArgs()[i]) == ".byj")
+					this.OpenBYOJFile(System.Environment.GetCommandLineArgs()[i]);
 			}
 		}
 		private void ItemQuit_Clicked(object sender, EventArgs e)
 		{
 			this.Destroy();
 			Gtk.Application.Quit();
-			return;
 		}
 		private void ItemMin_Clicked(object sender, EventArgs e)
 		{
@@ -183,10 +182,10 @@ namespace Jeopardy
 							{
 								string[] QuestionData;
 								JButton NewButton;
-								QuestionData = InString.Split(Convert.ToChar(";"));
+								QuestionData = InString.Split(';');
 								if(QuestionData.Length > 1)
 								{
-									NewButton = new	JButton("$" + QuestionData[0].ToString(),TopicLabel.Text.ToString(),QuestionData[1].ToString(),QuestionData[2].ToString(),this.RBtnasQuestionJeopardy.Active);
+									NewButton = new	JButton("$" + QuestionData[0],TopicLabel.Text,QuestionData[1],QuestionData[2],this.RBtnasQuestionJeopardy.Active);
 									VTitle.Add(NewButton);
 								}
 								else
@@ -197,14 +196,14 @@ namespace Jeopardy
 							}
 						VTitle.WidthRequest = 100;
 						ButtonBox.Add(VTitle);
-						ButtonBox.SetChildPacking(VTitle,true,true,0,0);
+						ButtonBox.SetChildPacking(VTitle,true,true,0,PackType.Start);
 						ButtonBox.ShowAll();
 					}
 					TReader.Close();
 				}
 				catch(Exception ex)
 				{
-					Console.WriteLine("Error: opening file..." + ex.Message.ToString());
+					Console.WriteLine("Error: opening file..." + ex.Message);
 					return;
 				}
 			}
